@@ -44,7 +44,7 @@ public static class Runner
         string[] p = linha.Trim().Split(' ', 3);
         new Laco().Rodar(() =>
         {
-            Activity topo = Aparelho.Telas.Last();
+            Activity topo = Aparelho.Telas.LastOrDefault() ?? throw new ArgumentException("O app esta fechado");
             switch (p[0])
             {
                 case "click": View(topo, p[1]).Tocar(); break;

@@ -128,7 +128,7 @@ namespace ValbeFen
                 Toast.MakeText(this, e.Message, ToastLength.Long).Show();
             }
         }
-        private void Reimprimir()
+        private async void Reimprimir()
         {
             string saida = "";
             empresa oem;
@@ -237,11 +237,11 @@ namespace ValbeFen
                 saida = saida + pub.DireitaTxt(sslin, 32, this) + slin;
                 sslin = "      Artesao/Produtor";
                 saida = saida + pub.DireitaTxt(sslin, 32, this) + slin + slin + slin + slin;
-                Task.Run(() =>
+                await Task.Run(() =>
                 {
                     testeprint oimp = new testeprint();
                     oimp.PrintText(saida, pub.config.GetString("impressora", ""));
-                }).Wait();
+                });
             }
             catch (Exception e)
             {

@@ -76,6 +76,7 @@ namespace ValbeFen
             {
                 LocalDB = System.IO.Path.Combine(folder, "jcoleta.db");
                 Android.Util.Log.Info("DB", folder);
+                con?.Dispose();
                 con = new SQLiteConnection(LocalDB);
                 resultado = "OK";
                 return true;
@@ -95,6 +96,7 @@ namespace ValbeFen
             {
                 LocalDB = System.IO.Path.Combine(folder, "jcoleta.db");
                 Android.Util.Log.Info("DB", folder);
+                con?.Dispose();
                 con = new SQLiteConnection(LocalDB);
                 con.CreateTable<empresa>();
                 con.CreateTable<produtor>();
@@ -167,6 +169,7 @@ namespace ValbeFen
             try
             {
                 LocalDB = System.IO.Path.Combine(folder, "jcoleta.db");
+                con?.Dispose();
                 con = new SQLiteConnection(LocalDB);
 
                 con.Execute(query);
@@ -186,6 +189,7 @@ namespace ValbeFen
             try
             {
                 LocalDB = System.IO.Path.Combine(folder, "jcoleta.db");
+                con?.Dispose();
                 con = new SQLiteConnection(LocalDB);
 
                 resultado = "OK";
@@ -204,6 +208,7 @@ namespace ValbeFen
             try
             {
                 LocalDB = System.IO.Path.Combine(folder, "jcoleta.db");
+                con?.Dispose();
                 con = new SQLiteConnection(LocalDB);
                 resultado = "OK";
                 return con.ExecuteScalar<int>(query);
@@ -222,6 +227,7 @@ namespace ValbeFen
             try
             {
                 LocalDB = System.IO.Path.Combine(folder, "jcoleta.db");
+                con?.Dispose();
                 con = new SQLiteConnection(LocalDB);
                 resultado = "OK";
                 return con.ExecuteScalar<long>(query);
@@ -238,6 +244,7 @@ namespace ValbeFen
             try
             {
                 LocalDB = System.IO.Path.Combine(folder, "jcoleta.db");
+                con?.Dispose();
                 con = new SQLiteConnection(LocalDB);
                 resultado = "OK";
                 return con.ExecuteScalar<double>(query);
@@ -256,6 +263,7 @@ namespace ValbeFen
             try
             {
                 LocalDB = System.IO.Path.Combine(folder, "jcoleta.db");
+                con?.Dispose();
                 con = new SQLiteConnection(LocalDB);
                 con.Insert(dd);
                 return true;
@@ -276,6 +284,7 @@ namespace ValbeFen
             try
             {
                 LocalDB = System.IO.Path.Combine(folder, "jcoleta.db");
+                con?.Dispose();
                 con = new SQLiteConnection(LocalDB);
 
                 empresa = con.Get<empresa>(fil);
@@ -300,6 +309,7 @@ namespace ValbeFen
             try
             {
                 LocalDB = System.IO.Path.Combine(folder, "jcoleta.db");
+                con?.Dispose();
                 con = new SQLiteConnection(LocalDB);
                 con.Insert(dd);
                 return true;
@@ -320,6 +330,7 @@ namespace ValbeFen
             try
             {
                 LocalDB = System.IO.Path.Combine(folder, "jcoleta.db");
+                con?.Dispose();
                 con = new SQLiteConnection(LocalDB);
                 umproduto = con.Get<produtos>(pro);
                 return umproduto;
@@ -343,6 +354,7 @@ namespace ValbeFen
             try
             {
                 LocalDB = System.IO.Path.Combine(folder, "jcoleta.db");
+                con?.Dispose();
                 con = new SQLiteConnection(LocalDB);
 
                 if (filtro.Trim() == "")
@@ -394,6 +406,7 @@ namespace ValbeFen
             try
             {
                 LocalDB = System.IO.Path.Combine(folder, "jcoleta.db");
+                con?.Dispose();
                 con = new SQLiteConnection(LocalDB);
                 con.Insert(dd);
                 return true;
@@ -417,6 +430,7 @@ namespace ValbeFen
             try
             {
                 LocalDB = System.IO.Path.Combine(folder, "jcoleta.db");
+                con?.Dispose();
                 con = new SQLiteConnection(LocalDB);
 
                 if (filtro.Trim() == "")
@@ -458,6 +472,7 @@ namespace ValbeFen
             try
             {
                 LocalDB = System.IO.Path.Combine(folder, "jcoleta.db");
+                con?.Dispose();
                 con = new SQLiteConnection(LocalDB);
                 umproduta = con.Get<produtor>(pro);
                 return umproduta;
@@ -479,6 +494,7 @@ namespace ValbeFen
             try
             {
                 LocalDB = System.IO.Path.Combine(folder, "jcoleta.db");
+                con?.Dispose();
                 con = new SQLiteConnection(LocalDB);
                 con.Insert(dd);
                 return true;
@@ -500,6 +516,7 @@ namespace ValbeFen
             try
             {
                 LocalDB = System.IO.Path.Combine(folder, "jcoleta.db");
+                con?.Dispose();
                 con = new SQLiteConnection(LocalDB);
 
                 cq = "SELECT * FROM coleta_cab ORDER BY data DESC;";
@@ -526,6 +543,7 @@ namespace ValbeFen
             try
             {
                 LocalDB = System.IO.Path.Combine(folder, "jcoleta.db");
+                con?.Dispose();
                 con = new SQLiteConnection(LocalDB);
 
                 cq = "SELECT * FROM coleta_cab WHERE (exportada = false) ORDER BY data DESC;";
@@ -551,6 +569,7 @@ namespace ValbeFen
             {
                 LocalDB = System.IO.Path.Combine(folder, "jcoleta.db");
 
+                con?.Dispose();
                 con = new SQLiteConnection(LocalDB);
                 coleta = con.Get<coleta_cab>(qual);
 
@@ -575,6 +594,7 @@ namespace ValbeFen
             try
             {
                 LocalDB = System.IO.Path.Combine(folder, "jcoleta.db");
+                con?.Dispose();
                 con = new SQLiteConnection(LocalDB);
                 con.Insert(dd);
                 return true;
@@ -596,6 +616,7 @@ namespace ValbeFen
             try
             {
                 LocalDB = System.IO.Path.Combine(folder, "jcoleta.db");
+                con?.Dispose();
                 con = new SQLiteConnection(LocalDB);
 
                 cq = "SELECT * FROM coleta_item WHERE (coleta = " + col.ToString() + ") ORDER BY item;";
@@ -620,6 +641,7 @@ namespace ValbeFen
             {
                 LocalDB = System.IO.Path.Combine(folder, "jcoleta.db");
 
+                con?.Dispose();
                 con = new SQLiteConnection(LocalDB);
                 item = con.Get<coleta_item>(qual);
 
@@ -643,6 +665,7 @@ namespace ValbeFen
             try
             {
                 LocalDB = System.IO.Path.Combine(folder, "jcoleta.db");
+                con?.Dispose();
                 con = new SQLiteConnection(LocalDB);
                 con.Insert(dd);
                 return true;
@@ -665,6 +688,7 @@ namespace ValbeFen
             try
             {
                 LocalDB = System.IO.Path.Combine(folder, "jcoleta.db");
+                con?.Dispose();
                 con = new SQLiteConnection(LocalDB);
 
                 cq = "SELECT * FROM grade WHERE (produto = " + pro.ToString() + ") ORDER BY sigla;";
@@ -687,6 +711,7 @@ namespace ValbeFen
             try
             {
                 LocalDB = System.IO.Path.Combine(folder, "jcoleta.db");
+                con?.Dispose();
                 con = new SQLiteConnection(LocalDB);
                 cq = "SELECT * FROM grade WHERE ((produto = " + pro.ToString() + ") AND (sigla = ?));";
                 umagrade = con.Query<grade>(cq, sigla.Trim()).ToList()[0];
@@ -712,6 +737,7 @@ namespace ValbeFen
             try
             {
                 LocalDB = System.IO.Path.Combine(folder, "jcoleta.db");
+                con?.Dispose();
                 con = new SQLiteConnection(LocalDB);
 
                 cq = "SELECT COUNT(sigla) as Total FROM grade WHERE (produto = " + pro.ToString() + ");";
@@ -748,6 +774,7 @@ namespace ValbeFen
             try
             {
                 LocalDB = System.IO.Path.Combine(folder, "jcoleta.db");
+                con?.Dispose();
                 con = new SQLiteConnection(LocalDB);
                 con.Insert(mm);
                 return true;
@@ -769,6 +796,7 @@ namespace ValbeFen
             try
             {
                 LocalDB = System.IO.Path.Combine(folder, "jcoleta.db");
+                con?.Dispose();
                 con = new SQLiteConnection(LocalDB);
 
                 cq = "SELECT * FROM manifesto ORDER BY id;";
@@ -789,6 +817,7 @@ namespace ValbeFen
             try
             {
                 LocalDB = System.IO.Path.Combine(folder, "jcoleta.db");
+                con?.Dispose();
                 con = new SQLiteConnection(LocalDB);
                 con.Insert(dados);
                 return true;
@@ -809,6 +838,7 @@ namespace ValbeFen
             try
             {
                 LocalDB = System.IO.Path.Combine(folder, "jcoleta.db");
+                con?.Dispose();
                 con = new SQLiteConnection(LocalDB);
                 comando = "SELECT * FROM cq WHERE (id = " + id.ToString() + ") ORDER BY id;";
 
@@ -832,6 +862,7 @@ namespace ValbeFen
             try
             {
                 LocalDB = System.IO.Path.Combine(folder, "jcoleta.db");
+                con?.Dispose();
                 con = new SQLiteConnection(LocalDB);
 
                 if (naot)
@@ -863,6 +894,7 @@ namespace ValbeFen
             try
             {
                 LocalDB = System.IO.Path.Combine(folder, "jcoleta.db");
+                con?.Dispose();
                 con = new SQLiteConnection(LocalDB);
                 con.Insert(dados);
                 return true;
@@ -884,6 +916,7 @@ namespace ValbeFen
             try
             {
                 LocalDB = System.IO.Path.Combine(folder, "jcoleta.db");
+                con?.Dispose();
                 con = new SQLiteConnection(LocalDB);
                 cq = "SELECT * FROM cqitens WHERE (id = " + id.ToString() + ");";
 
@@ -906,6 +939,7 @@ namespace ValbeFen
             try
             {
                 LocalDB = System.IO.Path.Combine(folder, "jcoleta.db");
+                con?.Dispose();
                 con = new SQLiteConnection(LocalDB);
 
                 comando = "SELECT * FROM cqitens WHERE (cq = " + cq.ToString() + ") ORDER BY id;";

@@ -180,7 +180,7 @@ namespace ValbeFen
                             allcmd += q + "\n";
                         }
                     }
-                    if (!pub.TransacaoCMD(allcmd).Result)
+                    if (!await pub.TransacaoCMD(allcmd))
                     {
                         Toast.MakeText(this, pub.result, ToastLength.Long).Show();
                         Toast.MakeText(this, pub.result, ToastLength.Long).Show();

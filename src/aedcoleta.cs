@@ -34,9 +34,9 @@ namespace ValbeFen
         protected override bool Gravar(double qt)
         {
             long n;
-            if (pub.coleta == 0)
+            if (pub.coleta == 0 || SQLBd.UmaColeta(pub.coleta).produtor != oprodutor.id)
             {
-                //primeiro item: grava o cabecalho da coleta
+                //primeiro item, ou outro artesao escolhido: grava o cabecalho da coleta
                 n = SQLBd.RetornarLongo("SELECT MAX(coleta) FROM coleta_cab;");
                 coleta_cab oc = new coleta_cab();
                 oc.coleta = n + 1;

@@ -39,9 +39,9 @@ namespace ValbeFen
                 Aviso("Informe o motivo");
                 return false;
             }
-            if (pub.icq == 0)
+            if (pub.icq == 0 || SQLBd.RetornaCQ(pub.icq).artesao != oprodutor.id)
             {
-                //primeiro item: grava o CQ
+                //primeiro item, ou outro artesao escolhido: grava o CQ
                 cq oc = new cq();
                 oc.artesao = oprodutor.id;
                 oc.data = DateTime.Now;

@@ -17,12 +17,16 @@ public class CQTestes : Base
 
         Assert.Contains("tprodutor: 008 - Jose Barro", T("click beditar", "item listaview 0", "type emotivo Mancha"));
         Item("13", -1, "1");
+        // outro artesao na mesma tela: o item dele vai para um CQ dele
+        T("type eprodutor 7", "click bprodutor", "item lvbusca 0", "type emotivo Sujo");
+        Assert.Contains("0: 013 | Vaso de barro | 1 | Sujo", Item("13", -1, "1"));
         T("click bfechar");
         Assert.Equal(new[] { "Trincado", "Cor errada", "Mancha" }, SQLBd.ListarCQItens(1).Select(i => i.motivo));
+        Assert.Equal(7, SQLBd.RetornaCQ(2).artesao);
 
         Assert.DoesNotContain("0: 0001", T("click bexcluir", "item listaview 0"));
         Assert.Empty(SQLBd.ListarCQItens(1));
-        Assert.Empty(SQLBd.ListarCQ());
+        Assert.Equal(2, SQLBd.ListarCQ().Single().id);
     }
 
     [Fact]

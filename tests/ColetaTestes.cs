@@ -55,6 +55,8 @@ public class SQLBdTestes : Base
         Assert.Equal(2, SQLBd.RetornarInteiro("SELECT COUNT(*) FROM produtos;"));
         Assert.Equal(-1, SQLBd.RetornarLongo("SELECT x FROM naoexiste;"));
         Assert.StartsWith("Erro (RetornarLongo)", SQLBd.resultado);
+        // cada chamada fecha a conexao anterior: so uma fica aberta
+        Assert.Single(Directory.GetFiles("/proc/self/fd"), f => new FileInfo(f).LinkTarget?.EndsWith("jcoleta.db") == true);
     }
 }
 
@@ -75,6 +77,12 @@ public class ColetaTestes : Base
         tela = T("hold lvitens 0");
         Assert.Contains("ttotal: Total: 30.00", tela);
         Assert.Equal(new[] { 2.0, 1.0 }, SQLBd.ListarItens(1).Select(i => i.qtde));
+        Assert.Equal(30, SQLBd.UmaColeta(1).total);
+
+        // outro artesao na mesma tela: os itens dele vao para uma coleta dele
+        T("type eprodutor 8", "click bprodutor", "item lvbusca 0");
+        Assert.Contains("ttotal: Total: 10.00", Item("13", -1, "1"));
+        Assert.Equal(8, SQLBd.UmaColeta(2).produtor);
         Assert.Equal(30, SQLBd.UmaColeta(1).total);
     }
 

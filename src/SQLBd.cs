@@ -468,14 +468,14 @@ namespace ValbeFen
         {
             //retorna os dados de um produtor
 
-            produtor umproduta = new produtor();
+            produtor umprodutor = new produtor();
             try
             {
                 LocalDB = System.IO.Path.Combine(folder, "jcoleta.db");
                 con?.Dispose();
                 con = new SQLiteConnection(LocalDB);
-                umproduta = con.Get<produtor>(pro);
-                return umproduta;
+                umprodutor = con.Get<produtor>(pro);
+                return umprodutor;
             }
             catch (Exception e)
             {

@@ -26,7 +26,7 @@ namespace ValbeFen
         {
             //Retorna o endereco local e nome do arq. do Sqlite
             LocalDB = System.IO.Path.Combine(folder, "jcoleta.db");
-            string tstr = System.IO.Path.Combine(Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments),
+            string tstr = System.IO.Path.Combine(folder,
                                                  "jcoletabck" + DateTime.Now.ToString("MM") + ".db") ;        // nome local do backup 
 
 
